@@ -187,7 +187,7 @@ public class LevelManager : MonoBehaviour
 		int totalLevelNumber = GetTotalLevelNumber();
 		int count = 0;
 		
-		for (int i = 0; i < totalLevelNumber; i++)
+		for (int i = 1; i <= totalLevelNumber; i++)
 		{
 			// Solved flags are stored as 1, so adding them up counts the solved levels.
 			count += PlayerPrefs.GetInt(LevelManager.levelSolvedPrefix + i, 0);
