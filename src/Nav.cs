@@ -1,4 +1,60 @@
+using System.Collections.Generic;
 using UnityEngine;
+
+/// <summary>
+/// On the player: walks it along the structure's paths to a tapped node
+/// </summary>
+public class Nav : MonoBehaviour
+{
+	public static event System.Action onPlayerReachEndNode;
+	public Node currentNode;
+	Structure structure;
+
+	void Update()
+	{
+		// After a level is loaded the player starts at the new structure's start node.
+		if (this.structure != LevelManager.instance.structure)
+		{
+			this.structure = LevelManager.instance.structure;
+			this.currentNode = this.structure.startNode;
+		}
+	}
+
+	/// <summary>
+	/// Walks the shortest way to the node; a node that can't be reached leaves the player where it is
+	/// </summary>
+	public void OnTapNode(Node node)
+	{
+		Dictionary<Node, NavPath> cameBy = new Dictionary<Node, NavPath>();
+		Queue<Node> queue = new Queue<Node>();
+		queue.Enqueue(this.currentNode);
+		while (queue.Count > 0)
+		{
+			Node from = queue.Dequeue();
+			foreach (NavPath path in this.structure.paths)
+			{
+				if (path.startNode == from && path.endNode != this.currentNode && !cameBy.ContainsKey(path.endNode))
+				{
+					cameBy[path.endNode] = path;
+					queue.Enqueue(path.endNode);
+				}
+			}
+		}
+		if (!cameBy.ContainsKey(node))
+			return;
+
+		List<NavPath> way = new List<NavPath>();
+		for (Node step = node; step != this.currentNode; step = cameBy[step].startNode)
+			way.Insert(0, cameBy[step]);
+		foreach (NavPath path in way)
+		{
+			this.currentNode = path.endNode;
+			GetComponent<SpriteRenderer>().sortingOrder = path.endNode.order.FromDirection(path.direction);
+		}
+		if (this.currentNode == this.structure.endNode && onPlayerReachEndNode != null)
+			onPlayerReachEndNode();
+	}
+}
 
 /// <summary>
 /// This is for find path only

@@ -1,0 +1,9 @@
+public enum Direction
+{
+	Up,
+	UpLeft,
+	UpRight,
+	Down,
+	DownLeft,
+	DownRight
+}
