@@ -27,6 +27,13 @@ public class Start
 		this.player = new GameObject("Player");
 		this.player.AddComponent<Nav>();
 		this.player.AddComponent<SpriteRenderer>();
+		this.player.AddComponent<Animator>();
+		MODManager mod = this.player.AddComponent<MODManager>();
+		mod.MODName = new string[] { "Block", "Hole" };
+		GameObject shadow = new GameObject("Shadow");
+		shadow.transform.SetParent(this.player.transform);
+		mod.ShadowSprite = shadow.AddComponent<SpriteRenderer>();
+		mod.bgMeshRenderer = new GameObject("Background").AddComponent<MeshRenderer>();
 
 		GameObject manager = new GameObject("LevelManager");
 		manager.SetActive(false);
@@ -96,7 +103,9 @@ public class Start
 			text += (i % structure.width == 0 ? " " : "") + (cells[i].info.hasBlock ? "#" : ".");
 		text += " start " + structure.CellOf(structure.startNode) + " end " + structure.CellOf(structure.endNode);
 		text += " player " + structure.CellOf(this.player.GetComponent<Nav>().currentNode);
-		return text + (levels.IsSolved(levels.currentLevel) ? " solved\n" : " unsolved\n");
+		text += levels.IsSolved(levels.currentLevel) ? " solved" : " unsolved";
+		// The theme as the screen shows it: the size of the cells' texture
+		return text + " theme " + cells[0].GetComponent<SpriteRenderer>().sprite.texture.width + "px\n";
 	}
 
 	static void Main()

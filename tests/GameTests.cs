@@ -38,7 +38,7 @@ public class GameTests : IDisposable
 	[Fact]
 	public void LevelWalkedToItsEndIsSolvedAndOpensTheNext()
 	{
-		Assert.EndsWith("level 1 cells #.# #.. ### start 0 end 8 player 8 solved\n", Run("levels", "click 1", "tap 8"));
+		Assert.EndsWith("level 1 cells #.# #.. ### start 0 end 8 player 8 solved theme 8px\n", Run("levels", "click 1", "tap 8"));
 		Assert.Equal("1/3\n1 1\n2 noimage\n3 lock locked\n", Run("levels"));
 	}
 
@@ -46,9 +46,9 @@ public class GameTests : IDisposable
 	public void LockedButtonAndUnreachableNodesChangeNothing()
 	{
 		Assert.EndsWith("button 2 is locked\n", Run("levels", "click 2"));
-		Assert.EndsWith("player 0 unsolved\n", Run("click 1", "tap 2", "tap 4"));
+		Assert.EndsWith("player 0 unsolved theme 8px\n", Run("click 1", "tap 2", "tap 4"));
 		// The way back up runs along the flipped paths.
-		Assert.EndsWith("player 3 unsolved\n", Run("tap 6", "tap 3"));
+		Assert.EndsWith("player 3 unsolved theme 8px\n", Run("tap 6", "tap 3"));
 	}
 
 	[Fact]
@@ -64,5 +64,25 @@ public class GameTests : IDisposable
 	public void UnlockOpensEveryButton()
 	{
 		Assert.DoesNotContain("lock", Run("unlock", "levels"));
+	}
+
+	[Fact]
+	public void LevelOfAnotherTenLoadsItsTheme()
+	{
+		string level = File.ReadAllText(this.levelsFile).Split(';')[0] + ";";
+		File.WriteAllText(this.levelsFile, string.Concat(Enumerable.Repeat(level, 11)));
+		MODManager mod = this.start.player.GetComponent<MODManager>();
+		Animator animator = this.start.player.GetComponent<Animator>();
+
+		Assert.EndsWith("theme 16px\n", Run("unlock", "levels", "click 10"));
+		Assert.Equal(16, mod.ShadowSprite.sprite.texture.width);
+		Assert.Equal(new[] { 0f, 1f }, new[] { animator.GetLayerWeight(0), animator.GetLayerWeight(1) });
+		Material material = mod.bgMeshRenderer.material;
+		Assert.NotNull(material);
+
+		Assert.EndsWith("theme 8px\n", Run("levels", "click 1"));
+		Assert.Equal(8, mod.ShadowSprite.sprite.texture.width);
+		Assert.Equal(new[] { 1f, 0f }, new[] { animator.GetLayerWeight(0), animator.GetLayerWeight(1) });
+		Assert.NotSame(material, mod.bgMeshRenderer.material);
 	}
 }
