@@ -1,5 +1,5 @@
 // The start, playing the engine's part: builds the scene that the editor would hold, then turns each line of
-// standard input into the click or tap that it stands for and prints what the screen shows.
+// standard input into the click, tap or editor action that it stands for and prints what the screen shows.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -76,6 +76,12 @@ public class Start
 			case "tap": this.player.GetComponent<Nav>().OnTapNode(levels.structure.NodeOf(number)); break;
 			case "next": levels.LoadNextlevel(); break;
 			case "unlock": levels.UnlockAllLevel(); return "";
+			case "reset": levels.ResetLevel(); break;
+			case "cell": levels.structure.cells[number].Build(new CellInfo { hasBlock = words[2] == "1" }); break;
+			case "start": levels.structure.startNode = levels.structure.NodeOf(number); break;
+			case "end": levels.structure.endNode = levels.structure.NodeOf(number); break;
+			case "save": levels.SaveLevel(); break;
+			case "overwrite": levels.OverwriteLevel(number); break;
 			default: return "unknown command\n";
 		}
 		// One frame of the engine, then the level as it stands

@@ -85,4 +85,17 @@ public class GameTests : IDisposable
 		Assert.Equal(new[] { 1f, 0f }, new[] { animator.GetLayerWeight(0), animator.GetLayerWeight(1) });
 		Assert.NotSame(material, mod.bgMeshRenderer.material);
 	}
+
+	[Fact]
+	public void SavedLevelComesLastAndOverwriteReplacesOneLevel()
+	{
+		string[] before = File.ReadAllText(this.levelsFile).Split(';');
+		Run("levels", "click 1", "reset", "cell 1 1", "cell 4 1", "cell 7 1", "start 1", "end 7", "save");
+		Assert.StartsWith("0/4\n", Run("levels"));
+		Assert.EndsWith("level 4 cells .#. .#. .#. start 1 end 7 player 1 unsolved theme 8px\n", Run("unlock", "levels", "click 4"));
+
+		Run("overwrite 2");
+		string[] after = File.ReadAllText(this.levelsFile).Split(';');
+		Assert.Equal(new[] { before[0], after[3], before[2], after[3], "" }, after);
+	}
 }
