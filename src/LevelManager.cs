@@ -237,7 +237,7 @@ public class LevelManager : MonoBehaviour
 	{
 		// Reads the template, not the live structure, and matches each sprite by name against the
 		// loaded theme textures.
-		SpriteRenderer[] rerAy = _structure.GetComponentsInChildren<SpriteRenderer>();
+		SpriteRenderer[] rerAy = _structure.GetComponentsInChildren<SpriteRenderer>(true);
 		Texture2D _tex = null;
 		for (int i = 0; i < rerAy.Length; i++) {
 			_tex = MODManager.instance.GetMOD(rerAy[i].sprite.name);

@@ -33,10 +33,10 @@ public class MODManager : MonoBehaviour {
 			if (_tex != null)
 			{
 				ShadowSprite.sprite = Sprite.Create(_tex,new Rect(0,0,_tex.width,_tex.height),new Vector2(0.5f,0.5f)); ;
-				// Each theme index is also an Animator layer: the new layer goes to weight 1 and
-				// the previous one to 0.
-				PlayerAnim.SetLayerWeight(MODAnim,1);
+				// Each theme index is also an Animator layer: the previous layer goes to weight 0 and
+				// the new one to 1.
 				PlayerAnim.SetLayerWeight(oldAnim,0);
+				PlayerAnim.SetLayerWeight(MODAnim,1);
 				oldAnim = MODAnim;
 				ShadowSprite.sprite.name = "Hole";	
 			}

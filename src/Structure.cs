@@ -10,7 +10,7 @@ public class Structure : MonoBehaviour
 
 	public Cell[] cells
 	{
-		get { return GetComponentsInChildren<Cell>(); }
+		get { return GetComponentsInChildren<Cell>(true); }
 	}
 
 	public void Build(StructureInfo info)

@@ -71,9 +71,11 @@ namespace UnityEngine
 			return this.components.OfType<T>().FirstOrDefault();
 		}
 
-		public T[] GetComponentsInChildren<T>()
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
-			return this.components.OfType<T>().Concat(this.transform.children.SelectMany(child => child.gameObject.GetComponentsInChildren<T>())).ToArray();
+			if (!includeInactive && !this.activeInHierarchy)
+				return new T[0];
+			return this.components.OfType<T>().Concat(this.transform.children.SelectMany(child => child.gameObject.GetComponentsInChildren<T>(includeInactive))).ToArray();
 		}
 
 		public void SetActive(bool value)
@@ -133,9 +135,9 @@ namespace UnityEngine
 			return this.gameObject.GetComponent<T>();
 		}
 
-		public T[] GetComponentsInChildren<T>()
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
-			return this.gameObject.GetComponentsInChildren<T>();
+			return this.gameObject.GetComponentsInChildren<T>(includeInactive);
 		}
 	}
 
