@@ -31,7 +31,7 @@ public class LevelManager : MonoBehaviour
 
 		// The hidden _structure is the template that CreateNewStructure clones for every played
 		// level.
-		GameObject go = GameObject.Instantiate(structurePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject go = GameObject.Instantiate(structurePrefab, Vector3.zero, Quaternion.identity);
 		this._structure = go.GetComponent<Structure>();
 		this._structure.gameObject.SetActive(false);
 	}
@@ -62,7 +62,7 @@ public class LevelManager : MonoBehaviour
 
 		// The new structure is cloned before the previous one is destroyed, so the old one is only
 		// hidden in between.
-		GameObject newStructure = GameObject.Instantiate(this._structure.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject newStructure = GameObject.Instantiate(this._structure.gameObject, Vector3.zero, Quaternion.identity);
 		this.structure = newStructure.GetComponent<Structure>();
 
 		if (lastStructure != null)
@@ -222,7 +222,7 @@ public class LevelManager : MonoBehaviour
 			return true;
 		
 		string key = LevelManager.levelSolvedPrefix + levelNumber;
-		return PlayerPrefs.GetInt(key, 0) == 0 ? false : true;
+		return PlayerPrefs.GetInt(key, 0) != 0;
 	}
 	
 	public void Solve(int levelNumber)

@@ -44,7 +44,7 @@ public class LevelSelectionManager : MonoBehaviour
 		
 		for (int i = 1; i <= levelCount; i++)
 		{
-			GameObject button = Instantiate(levelButton) as GameObject;
+			GameObject button = Instantiate(levelButton);
 			button.transform.SetParent(levelButtonContainer.transform, false);
 			button.GetComponent<Image>().sprite = GetButtonSprite(i);
 			button.GetComponent<Button>().interactable = GetButtonInteractable(i);

@@ -32,7 +32,7 @@ public class MODManager : MonoBehaviour {
 			Texture2D _tex = GetMOD("Hole");
 			if (_tex != null)
 			{
-				ShadowSprite.sprite = Sprite.Create(_tex,new Rect(0,0,_tex.width,_tex.height),new Vector2(0.5f,0.5f)); ;
+				ShadowSprite.sprite = Sprite.Create(_tex,new Rect(0,0,_tex.width,_tex.height),new Vector2(0.5f,0.5f));
 				// Each theme index is also an Animator layer: the previous layer goes to weight 0 and
 				// the new one to 1.
 				PlayerAnim.SetLayerWeight(oldAnim,0);
