@@ -237,15 +237,15 @@ public class LevelManager : MonoBehaviour
 	{
 		// Reads the template, not the live structure, and matches each sprite by name against the
 		// loaded theme textures.
-		SpriteRenderer[] rerAy = _structure.GetComponentsInChildren<SpriteRenderer>(true);
+		SpriteRenderer[] renderers = _structure.GetComponentsInChildren<SpriteRenderer>(true);
 		Texture2D _tex = null;
-		for (int i = 0; i < rerAy.Length; i++) {
-			_tex = MODManager.instance.GetMOD(rerAy[i].sprite.name);
+		for (int i = 0; i < renderers.Length; i++) {
+			_tex = MODManager.instance.GetMOD(renderers[i].sprite.name);
 			if (_tex != null)
 			{
-				rerAy[i].sprite = Sprite.Create(_tex,new Rect(0,0,_tex.width,_tex.height),new Vector2(0.5f,0.5f)); 
+				renderers[i].sprite = Sprite.Create(_tex,new Rect(0,0,_tex.width,_tex.height),new Vector2(0.5f,0.5f)); 
 				// The new sprite takes the texture's name so the next theme can match it again.
-				rerAy[i].sprite.name = _tex.name;
+				renderers[i].sprite.name = _tex.name;
 			}
 		}
 	}
